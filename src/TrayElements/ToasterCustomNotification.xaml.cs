@@ -41,7 +41,7 @@ namespace Torritix.RALTARIO.TrayElements
             }
 
             SysTrayIcon.AddBalloonClosingHandler(this, OnBalloonClosing);
-            BalloonTitle = App.AppInfo.Name;
+            BalloonTitle = App.ApplicationInfo.Name;
 
             if (App.Current.CustomNotificationScheduled == true)
             {

@@ -1,11 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Input;
-using Torritix.App.Core.Configuration;
 using Torritix.Asimov.Configuration.Storage;
 using Torritix.Asimov.ObveLia.Configuration;
 using Torritix.Asimov.Logger;
-using Torritix.Asimov.Update.Configuration;
+using Torritix.Asimov.Logger.Classic.Extensions;
 using Torritix.Asimov.UserSettings.Configuration;
 using Torritix.Clarity.MVVM;
 using Torritix.RALTARIO.ViewModels.Extensions;
@@ -74,7 +73,7 @@ namespace Torritix.RALTARIO.ViewModels.Base
         {
             try
             {
-                Process.Start(PrivacyStatementLinkUrl);
+                Process.Start(new ProcessStartInfo(PrivacyStatementLinkUrl) { UseShellExecute = true });
             }
             catch (Exception ex)
             {
