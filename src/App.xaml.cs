@@ -2,13 +2,23 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
+using System.Windows.Controls.Primitives;
+using Torritix.Asimov.Configuration;
+using Torritix.Asimov.Configuration.Provider;
+using Torritix.Asimov.Configuration.Storage;
 using Torritix.Asimov.FrameworkCore.Serialization;
+using Torritix.Asimov.Logger;
+using Torritix.Asimov.Logger.Classic.Extensions;
 using Torritix.Asimov.ServiceShell.Configuration;
+using Torritix.Asimov.Update;
 using Torritix.Asimov.UserSettings.Configuration;
 using Torritix.GUI.Core.TrayElements;
+using Torritix.RALTARIO.Toast;
+using Torritix.RALTARIO.TrayElements;
 using Torritix.RALTARIO.ViewModels;
 
 namespace Torritix.RALTARIO
@@ -18,6 +28,7 @@ namespace Torritix.RALTARIO
     /// </summary>
     public partial class App : Application
     {
+        private static readonly ILog _logger = LogManager.GetLogger(typeof(App));
         private static readonly string[] _mandatoryToasts = { "CustomNotificationScheduled", "NewUpdatesReadyToApplyDeferredNotification", "SystemRebootScheduled", "SystemRestartDeferralScheduled" };
 
         /// <summary>
@@ -100,6 +111,71 @@ namespace Torritix.RALTARIO
         public void DisplaySplash()
         {
             new SplashScreen("Assets/splash.png").Show(true);
+        }
+
+        /// <summary>
+        /// Binds the settings, then runs the request or the custom notification that the first argument names, or opens the main window.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            ConfigManager.Configure(typeof(Settings), new FirstReadLastWriteSelector(new RegistryStorage("HKLM\\SOFTWARE\\TORRITIX\\RALTARIO\\Settings"), new RegistryStorage("HKCU\\SOFTWARE\\TORRITIX\\RALTARIO\\Settings")));
+            ConfigManager.Configure(typeof(ServiceCfg), new FirstReadLastWriteSelector(new RegistryStorage("HKLM\\SOFTWARE\\TORRITIX\\UpdateService\\Service")));
+
+            if (e.Args.Length == 0)
+            {
+                DisplaySplash();
+                new MainWindow().Show();
+            }
+            else if (e.Args[0] == "CustomNotificationScheduled")
+            {
+                ShowCustomNotification();
+            }
+            else
+            {
+                HandleRequest(e.Args[0]);
+            }
+        }
+
+        private void HandleRequest(string request)
+        {
+            try
+            {
+                Uri uri = new Uri(request);
+                object result = new ToastPathHandlerFactory().GetUriPathHandler(uri.Scheme).Handle(uri);
+                _logger.Info("Request " + request + " returned " + result);
+            }
+            catch (Exception ex)
+            {
+                _logger.Error("Request " + request + " failed", ex);
+                Shutdown();
+                return;
+            }
+
+            if (CanShowMainWindow || ViewModelLocator.ToastResultViewModel.ToastResult)
+            {
+                new MainWindow().Show();
+            }
+            else
+            {
+                Shutdown();
+            }
+        }
+
+        private void ShowCustomNotification()
+        {
+            CustomNotificationScheduled = true;
+            CustomNotificationXML details = ViewModelLocator.ToastResultViewModel.GetCustomNotificationDetails();
+            if (details == null)
+            {
+                _logger.Info("No custom notification is scheduled.");
+                Shutdown();
+                return;
+            }
+
+            SystemTrayIcon = new SysTrayIcon { Icon = new System.Drawing.Icon(Path.Combine(AppContext.BaseDirectory, "Assets", "Toast", "app.ico")) };
+            SystemTrayIcon.ForceCreate(false);
+            SystemTrayIcon.ShowCustomBalloon(new ToasterCustomNotification { Heading = details.heading, Message = details.body }, PopupAnimation.Fade, null);
         }
     }
 }
