@@ -33,7 +33,7 @@ namespace Torritix.RALTARIO.Toast
                 return new UriPathHandler<RALTARIOCentennialProvider>();
             }
 
-            throw new ArgumentException(("'" + schema) + ((((("' schema is not supported by '" + base.GetType().FullName) + "'")) ?? "")));
+            throw new ArgumentException("'" + schema + "' schema is not supported by '" + GetType().FullName + "'");
         }
 
         /// <summary>
