@@ -137,7 +137,7 @@ namespace Torritix.RALTARIO.Toast
                             {
                                 if (_toastResultViewModel.isBiosUpdateAvailable)
                                 {
-                                    string biosRebootToastMessage = string.Format((string)System.Windows.Application.Current.FindResource("localBiosRebootRequired"), Array.Empty<object>());
+                                    string biosRebootToastMessage = string.Format((string)System.Windows.Application.Current.FindResource("localBiosRebootRequired"));
                                     toastContent = new InstallReadyToast(App.ApplicationInfo.Name, Constants.Client.ClientProtocol, _toastResultViewModel.UpdateCount, biosRebootToastMessage);
                                 }
                                 else
